@@ -258,7 +258,7 @@ namespace VallaLio.Business.Spec.Service.SpecContext
         /// <param name="specificationsAndConnectorsList">List of Specifications and its connectors</param>
         /// <exception cref="BusinessRulesException">Error occurred.</exception>
         /// <returns>The composed filter</returns>
-        [OperationContract()]
+        [OperationContract(Name = "ComposeFilterBySpecifications")]
         [FaultContract(typeof(BusinessRulesFaultDetail))]
         string ComposeFilter(int selectorId, Dictionary<SpecificationInstanceDto, string> specificationsAndConnectorsList, int? topLimit = null);
 
