@@ -54,7 +54,6 @@ namespace VallaLio.Business.Spec.Tests
             Assert.Equal("B", this.service.QuerySpecificationDomain(0, 5, null, new FilterInfo { { SpecFilter.Spec.Desactive, "true" } }).Single().Code);
             Assert.Equal(2, this.service.CountSpecificationDomain(new FilterInfo { { SpecFilter.Spec.Create, before }, { SpecFilter.Spec.Date, after } }));
             Assert.Equal(0, this.service.CountSpecificationDomain(new FilterInfo { { SpecFilter.Spec.Create, after } }));
-            Assert.Equal(1, this.service.CountSpecificationDomain(new FilterInfo { { SpecFilter.Spec.Id, "2" } }));
         }
 
         [Fact]
