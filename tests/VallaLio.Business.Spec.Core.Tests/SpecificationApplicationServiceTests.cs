@@ -120,6 +120,7 @@ namespace VallaLio.Business.Spec.Tests
             Assert.Throws<BusinessRulesException>(() => this.service.AddSpecificationTemplate(new SpecificationTemplateDto { SpecDomainIds = new List<int> { 99 } }));
             Assert.Throws<BusinessRulesException>(() => this.service.AddSpecificationInstance(new SpecificationInstanceDto { SpecTemplateId = 99 }));
             Assert.Throws<BusinessRulesException>(() => this.service.AddSpecificationInstance(new SpecificationInstanceDto { SpecComposed = true, LeftOperator = 1, RightOperator = 99 }));
+            Assert.Throws<BusinessRulesException>(() => this.service.UpdateSpecificationInstance(new SpecificationInstanceDto { Id = 1, SpecComposed = true, LeftOperator = 3, RightOperator = 2 }));
             Assert.Throws<BusinessRulesException>(() => this.service.AddSpecificationSelector(new SpecificationSelectorDto { SpecDomainId = 1, SpecInstanceId = 99 }));
             Assert.Throws<BusinessRulesException>(() => this.service.CountSpecificationSelector(new FilterInfo { { SpecFilter.Spec.Name, "x" } }));
             Assert.Throws<BusinessRulesException>(() => this.service.CountSpecificationDomain(new FilterInfo { { "Sector", "x" } }));

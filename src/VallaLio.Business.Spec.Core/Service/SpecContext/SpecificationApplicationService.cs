@@ -125,6 +125,11 @@ namespace VallaLio.Business.Spec.Service.SpecContext
         {
             specInstanceInfo.CreatedDate = Find(this.instances, specInstanceInfo.Id).CreatedDate;
             this.CheckOperators(specInstanceInfo);
+            if (specInstanceInfo.SpecComposed && (this.Reaches(specInstanceInfo.LeftOperator, specInstanceInfo.Id) || this.Reaches(specInstanceInfo.RightOperator, specInstanceInfo.Id)))
+            {
+                throw new BusinessRulesException("SpecificationInstanceDto " + specInstanceInfo.Id + " cannot be composed of itself.");
+            }
+
             return this.instances[specInstanceInfo.Id] = specInstanceInfo;
         }
 
@@ -325,6 +330,12 @@ namespace VallaLio.Business.Spec.Service.SpecContext
             {
                 Find(this.templates, instance.SpecTemplateId);
             }
+        }
+
+        private bool Reaches(int? operatorId, int instanceId)
+        {
+            var instance = Find(this.instances, operatorId);
+            return operatorId == instanceId || (instance.SpecComposed && (this.Reaches(instance.LeftOperator, instanceId) || this.Reaches(instance.RightOperator, instanceId)));
         }
 
         private void CheckBindings(SpecificationSelectorDto selector)
