@@ -268,19 +268,19 @@ namespace VallaLio.Business.Spec.Service.SpecContext
                         match = v => (string)v == value;
                         break;
                     case SpecFilter.Spec.Active:
-                        field = "DesactivatedDate";
+                        field = SortQuery.Spec.DesactivatedDate;
                         match = v => (v == null) == bool.Parse(value);
                         break;
                     case SpecFilter.Spec.Desactive:
-                        field = "DesactivatedDate";
+                        field = SortQuery.Spec.DesactivatedDate;
                         match = v => (v != null) == bool.Parse(value);
                         break;
                     case SpecFilter.Spec.Create:
-                        field = "CreatedDate";
+                        field = SortQuery.Spec.CreatedDate;
                         match = v => (DateTimeOffset)v >= DateTimeOffset.Parse(value, CultureInfo.InvariantCulture);
                         break;
                     case SpecFilter.Spec.Date:
-                        field = "CreatedDate";
+                        field = SortQuery.Spec.CreatedDate;
                         match = v => (DateTimeOffset)v <= DateTimeOffset.Parse(value, CultureInfo.InvariantCulture);
                         break;
                     default:
