@@ -23,8 +23,8 @@ namespace VallaLio.Business.Spec.Service.SpecContext
 		
 		public string DesactivatedNote { get; set; }
 		
-		public System.Collections.Generic.ICollection<SpecificationTemplateDto> SpecTemplates { get; set; }
+		public ICollection<SpecificationTemplateDto> SpecTemplates { get; set; }
 		
-        public System.Collections.Generic.ICollection<SpecificationSelectorDto> Selectors { get; set; }
+        public ICollection<SpecificationSelectorDto> Selectors { get; set; }
 	}
 }

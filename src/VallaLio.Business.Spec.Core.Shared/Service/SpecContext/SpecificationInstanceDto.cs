@@ -24,14 +24,14 @@ namespace VallaLio.Business.Spec.Service.SpecContext
 		public int? SpecTemplateId { get; set; }
 		public SpecificationTemplateDto SpecTemplate { get; set; }
 		
-		public System.Collections.Generic.ICollection<SpecificationSelectorDto> Selectors { get; set; }
+		public ICollection<SpecificationSelectorDto> Selectors { get; set; }
 
         public bool SpecComposed { get; set; }
 
-        public System.Collections.Generic.ICollection<SpecificationInstanceAttributeValueDto> SpecInstanceAttributeValues { get; set; }
+        public ICollection<SpecificationInstanceAttributeValueDto> SpecInstanceAttributeValues { get; set; }
         public virtual SpecificationInstanceDto SpecInstanceLeft { get; set; }
         public virtual SpecificationInstanceDto SpecInstanceRight { get; set; }
-        public System.Collections.Generic.ICollection<SpecificationInstanceDto> SpecInstancesLeft { get; set; }
-        public System.Collections.Generic.ICollection<SpecificationInstanceDto> SpecInstancesRight { get; set; }
+        public ICollection<SpecificationInstanceDto> SpecInstancesLeft { get; set; }
+        public ICollection<SpecificationInstanceDto> SpecInstancesRight { get; set; }
     }
 }

@@ -25,10 +25,10 @@ namespace VallaLio.Business.Spec.Service.SpecContext
 		
 		public string DesactivatedNote { get; set; }
 		
-		public System.Collections.Generic.ICollection<SpecificationDomainDto> SpecDomains { get; set; }
+		public ICollection<SpecificationDomainDto> SpecDomains { get; set; }
 		
-		public System.Collections.Generic.ICollection<SpecificationInstanceDto> SpecInstances { get; set; }
-        public System.Collections.Generic.ICollection<SpecificationAttributeDto> SpecAttributes { get; set; }
+		public ICollection<SpecificationInstanceDto> SpecInstances { get; set; }
+        public ICollection<SpecificationAttributeDto> SpecAttributes { get; set; }
 
         public List<int> SpecDomainIds { get; set; }
     }
